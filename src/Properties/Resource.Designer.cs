@@ -46,7 +46,7 @@ namespace Test_App_Vertretungsplan_1 {
 			public const int Anmelden_Button_Style = 2130837504;
 			
 			// aapt resource value: 0x7f020001
-			public const int Icon = 2130837505;
+			public const int icon = 2130837505;
 			
 			// aapt resource value: 0x7f020002
 			public const int settings = 2130837506;
@@ -56,6 +56,18 @@ namespace Test_App_Vertretungsplan_1 {
 			
 			// aapt resource value: 0x7f020004
 			public const int Verlauf_Hintergrund = 2130837508;
+			
+			// aapt resource value: 0x7f020005
+			public const int Button = 2130837509;
+			
+			// aapt resource value: 0x7f020006
+			public const int button = 2130837510;
+			
+			// aapt resource value: 0x7f020007
+			public const int button_shape2 = 2130837511;
+			
+			// aapt resource value: 0x7f020008
+			public const int roundbutton = 2130837512;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -143,7 +155,7 @@ namespace Test_App_Vertretungsplan_1 {
 			public const int spinner2 = 2131165202;
 			
 			// aapt resource value: 0x7f070002
-			public const int streichen = 2131165186;
+			public const int Streichung = 2131165186;
 			
 			// aapt resource value: 0x7f07000a
 			public const int switch1 = 2131165194;
@@ -158,13 +170,37 @@ namespace Test_App_Vertretungsplan_1 {
 			public const int textView3 = 2131165190;
 			
 			// aapt resource value: 0x7f070001
-			public const int waehler = 2131165185;
+			public const int seekBar = 2131165185;
 			
 			// aapt resource value: 0x7f070013
 			public const int webView1 = 2131165203;
 			
 			// aapt resource value: 0x7f07000e
 			public const int weu = 2131165198;
+			
+			// aapt resource value: 0x7f070021
+			public const int linearLayout = 2131165217;
+			
+			// aapt resource value: 0x7f070022
+			public const int button = 2131165218;
+			
+			// aapt resource value: 0x7f070023
+			public const int nachDetail_layout = 2131165219;
+			
+			// aapt resource value: 0x7f070024
+			public const int linearLayout_Einschr = 2131165220;
+			
+			// aapt resource value: 0x7f070025
+			public const int Hauptfenster = 2131165221;
+			
+			// aapt resource value: 0x7f070026
+			public const int Abirechner = 2131165222;
+			
+			// aapt resource value: 0x7f070027
+			public const int anmeldename = 2131165223;
+			
+			// aapt resource value: 0x7f070028
+			public const int kennwort = 2131165224;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -177,10 +213,10 @@ namespace Test_App_Vertretungsplan_1 {
 		public class Layout {
 			
 			// aapt resource value: 0x7f030000
-			public const int Abirechner = 2130903040;
+			public const int AbirechnerLayout = 2130903040;
 			
 			// aapt resource value: 0x7f030001
-			public const int AppInfo = 2130903041;
+			public const int appinfo = 2130903041;
 			
 			// aapt resource value: 0x7f030002
 			public const int Ausgabe_Rechner = 2130903042;
@@ -207,13 +243,13 @@ namespace Test_App_Vertretungsplan_1 {
 			public const int Main = 2130903049;
 			
 			// aapt resource value: 0x7f03000a
-			public const int Nachhilfe = 2130903050;
+			public const int NachhilfeView = 2130903050;
 			
 			// aapt resource value: 0x7f03000b
-			public const int NachhilfeDetail = 2130903051;
+			public const int NachhilfeDetailView = 2130903051;
 			
 			// aapt resource value: 0x7f03000c
-			public const int Nachrichten = 2130903052;
+			public const int NachrichtenView = 2130903052;
 			
 			// aapt resource value: 0x7f03000d
 			public const int NeuDetail = 2130903053;
@@ -317,6 +353,84 @@ namespace Test_App_Vertretungsplan_1 {
 			
 			// aapt resource value: 0x7f060006
 			public const int loeschen = 2131099654;
+			
+			// aapt resource value: 0x7f06001a
+			public const int Server_anzahl_gruppen = 2131099674;
+			
+			// aapt resource value: 0x7f06001b
+			public const int Server_Bereits = 2131099675;
+			
+			// aapt resource value: 0x7f06001c
+			public const int ertem_bereits = 2131099676;
+			
+			// aapt resource value: 0x7f06001d
+			public const int Server_GruppenInfo = 2131099677;
+			
+			// aapt resource value: 0x7f06001e
+			public const int gr_makt_g_anzahl = 2131099678;
+			
+			// aapt resource value: 0x7f06001f
+			public const int link15 = 2131099679;
+			
+			// aapt resource value: 0x7f060020
+			public const int link17 = 2131099680;
+			
+			// aapt resource value: 0x7f060021
+			public const int pruf_za = 2131099681;
+			
+			// aapt resource value: 0x7f060022
+			public const int link25 = 2131099682;
+			
+			// aapt resource value: 0x7f060023
+			public const int link26 = 2131099683;
+			
+			// aapt resource value: 0x7f060024
+			public const int link18 = 2131099684;
+			
+			// aapt resource value: 0x7f060025
+			public const int link19 = 2131099685;
+			
+			// aapt resource value: 0x7f060026
+			public const int loes_sus_auser_gr = 2131099686;
+			
+			// aapt resource value: 0x7f060027
+			public const int link20 = 2131099687;
+			
+			// aapt resource value: 0x7f060028
+			public const int getNachhilfesListeHTML = 2131099688;
+			
+			// aapt resource value: 0x7f060029
+			public const int getAnderemListeHTML = 2131099689;
+			
+			// aapt resource value: 0x7f06002a
+			public const int getAngebotListeHTML = 2131099690;
+			
+			// aapt resource value: 0x7f06002b
+			public const int getVeranstaltungListeHTML = 2131099691;
+			
+			// aapt resource value: 0x7f06002c
+			public const int getModusHTML = 2131099692;
+			
+			// aapt resource value: 0x7f06002d
+			public const int joinVeranstaltungHTML = 2131099693;
+			
+			// aapt resource value: 0x7f06002e
+			public const int leaveVeranstaltungHTML = 2131099694;
+			
+			// aapt resource value: 0x7f06002f
+			public const int getSchuelerListeHTML = 2131099695;
+			
+			// aapt resource value: 0x7f060030
+			public const int getHTMLAnkuendigung = 2131099696;
+			
+			// aapt resource value: 0x7f060031
+			public const int VerPlanKlasseClient = 2131099697;
+			
+			// aapt resource value: 0x7f060032
+			public const int userdaten = 2131099698;
+			
+			// aapt resource value: 0x7f060033
+			public const int rest_link = 2131099699;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -1,6 +1,7 @@
 using System;
 using Android.App;
 using Android.OS;
+using Android.Content;
 using Android.Widget;
 using System.Collections.Generic;
 
