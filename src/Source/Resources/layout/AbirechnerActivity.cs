@@ -13,14 +13,14 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
        public static  Activity abirechner;
        public static List<string> faecher = new List<string>();
 
-       static int[]  punkte_I = new int[48];
-       static int[]  punkte_II = new int[5];
-       static bool[] pfs = new bool[6];
-       static bool[] gestrichen = new bool[48];
-       static bool[] nachprf = new bool[3];
-       static int[] anzahl_s_fx = new int[6];
-       static int[] anzahl_s_hj = new int[4];
-       static int[] nach_nachprf = new int[5];
+       int[]  punkte_I = new int[48];
+       int[]  punkte_II = new int[5];
+       bool[] pfs = new bool[6];
+       bool[] gestrichen = new bool[48];
+       bool[] nachprf = new bool[3];
+       int[] anzahl_s_fx = new int[6];
+       int[] anzahl_s_hj = new int[4];
+       int[] nach_nachprf = new int[5];
        int klasse;
        int hj;
        int summe_I;
@@ -793,7 +793,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 
                 if (gew_quali.Id > 40 && gew_quali.Id < 49)
                 {
-                    id_x = (gew_quali.Id - 21) / 5;
+                    id_x = (gew_quali.Id - 20) / 5;
                 }
 
                 else if (gew_quali.Id > 32 && gew_quali.Id < 41)
