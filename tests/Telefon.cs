@@ -19,9 +19,10 @@ namespace Tests
             return new Geraet(datenDatei, speicher);
         }
 
-        public static Geraet Angemeldet(string name = "aberg", string kennwort = "sonne7", string datenDatei = null)
+        public static Geraet Angemeldet(string name = "aberg", string kennwort = "sonne7", string datenDatei = null) => Anmelden(Neu(datenDatei), name, kennwort);
+
+        public static Geraet Anmelden(Geraet g, string name = "aberg", string kennwort = "sonne7")
         {
-            var g = Neu(datenDatei);
             g.Type("1", name);
             g.Type("2", kennwort);
             g.Tap("Anmelden");
