@@ -18,6 +18,11 @@ namespace Tests
             g.Type("1", punkte.ToString());
         }
 
+        static void Pruefungen(Geraet g, params int[] punkte)
+        {
+            for (int i = 0; i < punkte.Length; i++) { Punkte(g, 49 + i, punkte[i]); }
+        }
+
         static void Streichen(Geraet g, params int[] ids)
         {
             foreach (int id in ids)
@@ -44,11 +49,7 @@ namespace Tests
             Assert.Equal("1. Halbjahr Klasse 11: 10 Punkte", ((Button)Knopf(g, 1)).Text);
             Streichen(g, 21, 22, 27, 28, 33, 34, 39, 40);
             Assert.EndsWith("(gestrichen)", ((Button)Knopf(g, 40)).Text);
-            Punkte(g, 49, 12);
-            Punkte(g, 50, 9);
-            Punkte(g, 51, 11);
-            Punkte(g, 52, 8);
-            Punkte(g, 53, 13);
+            Pruefungen(g, 12, 9, 11, 8, 13);
             g.Tap("Gesamtergebnis berechnen");
 
             // 40 Halbjahre zu 10 Punkten; (12+9+11+8+13)*4 = 212; 612 Punkte ergeben 2,2
@@ -109,11 +110,7 @@ namespace Tests
             Assert.Equal("1. Halbjahr Klasse 11: 0 Punkte", ((Button)Knopf(g, 29)).Text);
             Streichen(g, 21, 22, 27, 28);
             Host.Tap(g.Views().OfType<CheckBox>().First(c => c.Text.StartsWith("Mündliche Nachprüfung")));
-            Punkte(g, 49, 3);
-            Punkte(g, 50, 9);
-            Punkte(g, 51, 11);
-            Punkte(g, 52, 8);
-            Punkte(g, 53, 13);
+            Pruefungen(g, 3, 9, 11, 8, 13);
             g.Tap("Gesamtergebnis berechnen");
 
             // 40 Halbjahre zu 10 Punkten, Sport 0; Nachprüfung: (2*3+15)/3 = 7; (7+9+11+8+13)*4 = 192; 592 Punkte ergeben 2,3

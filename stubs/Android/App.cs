@@ -30,7 +30,7 @@ namespace Android.App
     public enum StartCommandResult { NotSticky = 2, Sticky = 1 }
 
     [Flags]
-    public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+    public enum StartCommandFlags { Retry = 2 }
 
     public abstract class Service : Context
     {
@@ -81,7 +81,7 @@ namespace Android.App
     }
 
     [Flags]
-    public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
+    public enum NotificationDefaults { Sound = 1 }
 
     [Flags]
     public enum PendingIntentFlags { UpdateCurrent = 0x08000000 }
@@ -90,7 +90,6 @@ namespace Android.App
     {
         public string ContentTitle { get; private set; }
         public string ContentText { get; private set; }
-        public NotificationDefaults Defaults { get; private set; }
         public bool AutoCancel { get; private set; }
         public PendingIntent ContentIntent { get; private set; }
 
@@ -100,7 +99,7 @@ namespace Android.App
 
             public Builder(Context context) { }
 
-            public Builder SetDefaults(NotificationDefaults defaults) { n.Defaults = defaults; return this; }
+            public Builder SetDefaults(NotificationDefaults defaults) => this;
             public Builder SetContentTitle(string title) { n.ContentTitle = title; return this; }
             public Builder SetContentText(string text) { n.ContentText = text; return this; }
             public Builder SetSmallIcon(int icon) => this;

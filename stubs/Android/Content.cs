@@ -24,8 +24,7 @@ namespace Android.Content
 
     public class ComponentName : Java.Lang.Object
     {
-        public ComponentName(Context pkg, Type cls) { ClassName = cls.FullName; }
-        public string ClassName { get; }
+        public ComponentName(Context pkg, Type cls) { }
     }
 
     [Flags]
@@ -41,9 +40,7 @@ namespace Android.Content
         public Intent(Context packageContext, Type type) { Klasse = type; }
 
         public string Action { get; set; }
-        public ActivityFlags Flags { get; private set; }
-
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
@@ -81,7 +78,7 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
+    public enum ScreenOrientation { Portrait = 1 }
 }
 
 namespace Android.OS

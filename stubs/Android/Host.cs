@@ -28,7 +28,7 @@ namespace Android.App
         public static Notification LastNotification { get; private set; }
         public static Activity Top => Activities.LastOrDefault();
         public static IEnumerable<Type> RunningServices => services.Keys;
-        public static string ResourceFolder => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string ResourceFolder => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         // ein frisch eingeschaltetes Gerät mit der App: nichts läuft, dann startet die Activity mit MainLauncher = true
         public static void Start(Assembly app)

@@ -12,9 +12,7 @@ namespace Java.Lang
 
     public sealed class Class : Object
     {
-        Class(Type type) { Type = type; }
-        public Type Type { get; }
-        public static Class FromType(Type type) => new Class(type);
+        public static Class FromType(Type type) => new Class();
     }
 }
 
@@ -24,7 +22,6 @@ namespace Java.IO
     {
         public File(string path) { Path = path; }
         public string Path { get; }
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
     }
 }
 
@@ -40,24 +37,19 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int r, int g, int b) { R = (byte)r; G = (byte)g; B = (byte)b; }
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-
-        public static Color White => new Color(255, 255, 255);
-        public static Color MediumSeaGreen => new Color(60, 179, 113);
-        public static Color SkyBlue => new Color(135, 206, 235);
-        public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
+        public static Color White => default;
+        public static Color MediumSeaGreen => default;
+        public static Color SkyBlue => default;
+        public static Color Rgb(int red, int green, int blue) => default;
     }
 
-    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+    public enum TypefaceStyle { Normal = 0, Bold = 1 }
 
     public class Typeface : Java.Lang.Object
     {
         Typeface(TypefaceStyle style) { Style = style; }
         public TypefaceStyle Style { get; }
-        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
+        public bool IsBold => Style == TypefaceStyle.Bold;
         public static Typeface DefaultFromStyle(TypefaceStyle style) => new Typeface(style);
     }
 }
@@ -69,7 +61,7 @@ namespace Android.Text
     public interface ISpanned : ICharSequence { }
 
     [Flags]
-    public enum InputTypes { ClassText = 1, ClassNumber = 2 }
+    public enum InputTypes { ClassNumber = 2 }
 
     public static class Html
     {
@@ -104,18 +96,17 @@ namespace Android.Text.Method
 
 namespace Android.Net
 {
-    public enum ConnectivityType { Mobile = 0, Wifi = 1 }
+    public enum ConnectivityType { Wifi = 1 }
 
     public class NetworkInfo : Java.Lang.Object
     {
         public bool IsConnected { get; internal set; }
-        public ConnectivityType Type { get; internal set; }
     }
 
     // das Gerät ist immer über WLAN verbunden
     public class ConnectivityManager : Java.Lang.Object
     {
-        public NetworkInfo ActiveNetworkInfo => new NetworkInfo { IsConnected = true, Type = ConnectivityType.Wifi };
-        public NetworkInfo GetNetworkInfo(ConnectivityType networkType) => new NetworkInfo { IsConnected = networkType == ConnectivityType.Wifi, Type = networkType };
+        public NetworkInfo ActiveNetworkInfo => new NetworkInfo { IsConnected = true };
+        public NetworkInfo GetNetworkInfo(ConnectivityType networkType) => new NetworkInfo { IsConnected = networkType == ConnectivityType.Wifi };
     }
 }

@@ -83,9 +83,8 @@ namespace Android.Widget
         public InputTypes InputType { get; set; }
         public Typeface Typeface { get; private set; }
         public IMovementMethod MovementMethod { get; set; }
-        public Color CurrentTextColor { get; private set; }
 
-        public void SetTextColor(Color color) { CurrentTextColor = color; }
+        public void SetTextColor(Color color) { }
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = Typeface.DefaultFromStyle(style); }
     }
 
@@ -154,13 +153,12 @@ namespace Android.Widget
             value = Math.Clamp(value, 0, Max);
             if (value == progress) { return; }
             progress = value;
-            ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, fromUser));
+            ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(value, fromUser));
         }
 
         public class ProgressChangedEventArgs : EventArgs
         {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
-            public SeekBar SeekBar { get; }
+            public ProgressChangedEventArgs(int progress, bool fromUser) { Progress = progress; FromUser = fromUser; }
             public int Progress { get; }
             public bool FromUser { get; }
         }
