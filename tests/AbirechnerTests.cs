@@ -115,6 +115,8 @@ namespace Tests
 
             // 40 Halbjahre zu 10 Punkten, Sport 0; Nachprüfung: (2*3+15)/3 = 7; (7+9+11+8+13)*4 = 192; 592 Punkte ergeben 2,3
             Assert.Contains("Das Ergebnis beträgt 592 Punkte(2,3) und setzt sich zusammen aus 400 Punkten in Block I sowie 192 Punkten in Block II. Dabei können mit Nachprüfung in Prüfungsfach 1 maximal 7 Punkte erreicht werden.", g.Text);
+            // die vier Nullen im Sport zählen bei Attest nicht als Unterkurs mit 0 Punkten
+            Assert.Contains("wäre das Abitur bestanden.", g.Text);
         }
     }
 }

@@ -41,6 +41,30 @@ namespace Tests
         }
 
         [Fact]
+        public void ServerFehlerBeimLoeschenOderWechseln_zeigtToast_stattAbsturz()
+        {
+            var g = Telefon.Angemeldet("lwolf", "stern5");
+            var einschreibungen = g.Server.Daten.Einschreibungen.ToList();
+            g.Tap("Einschreibungen");
+            g.Tap("Arbeitsgemeinschaften, Schach-AG");
+            g.Server.Daten.Einschreibungen.Clear(); // der Server antwortet nur noch mit Fehlern
+            g.Tap("Aus dieser Gruppe löschen");
+            Assert.Equal("EinschreibungenActivity", Host.Top.GetType().Name);
+            Assert.Equal("Server antwortet nicht!\nBitte erneut versuchen!", Telefon.LetzterToast);
+
+            g.Back();
+            g.Server.Daten.Einschreibungen.AddRange(einschreibungen);
+            g.Tap("Einschreibungen");
+            g.Tap("Arbeitsgemeinschaften");
+            g.Tap("Chor, freie Plätze: 20 (von 20)");
+            Host.Toasts.Clear();
+            g.Server.Daten.Einschreibungen.Clear();
+            g.Tap("Aus Schach-AG löschen und in dieser Gruppe eintragen");
+            Assert.Equal("EinschrDetailActivity", Host.Top.GetType().Name);
+            Assert.Equal("Server antwortet nicht!\nBitte erneut versuchen!", Telefon.LetzterToast);
+        }
+
+        [Fact]
         public void GeschlosseneEinschreibung_sperrt_undVolleGruppeNimmtNiemanden()
         {
             var g = Telefon.Angemeldet();

@@ -32,6 +32,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ServerFehlerBeimBeitreten_zeigtToast_stattAbsturz()
+        {
+            var g = Telefon.Angemeldet();
+            g.Tap("Nachhilfe");
+            g.Tap("Mathematik, Mittwoch, 13:30, Jonas Keller, Raum B3");
+            g.Tap("Veranstaltung am 16.12.2026");
+            g.Server.Daten.Nachhilfen.Clear(); // der Server antwortet nur noch mit Fehlern
+            g.Tap("Veranstaltung beitreten");
+            Assert.Equal("NachhilfeDetailActivity", Host.Top.GetType().Name);
+            Assert.Equal("Server antwortet nicht!\nBitte erneut versuchen!", Telefon.LetzterToast);
+        }
+
+        [Fact]
         public void EigenesAngebot_zeigtTeilnehmerJeVeranstaltung()
         {
             var g = Telefon.Angemeldet();

@@ -31,6 +31,24 @@ namespace Tests
         }
 
         [Fact]
+        public void DreiSeiten_werdenJeEinmalGelesen()
+        {
+            var daten = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schule.json")));
+            foreach (var titel in new[] { "Elternabend", "Sportfest" }) // drei Nachrichten je Seite: sieben füllen drei Seiten
+            {
+                daten["nachrichten"].AsArray().Add(JsonNode.Parse("{\"titel\": \"" + titel + "\", \"absaetze\": [ \"Am 3. Juli.\" ]}"));
+            }
+            var datei = Path.GetTempFileName();
+            File.WriteAllText(datei, daten.ToJsonString());
+
+            var g = Telefon.Angemeldet(datenDatei: datei);
+            g.Tap("Nachrichten");
+            Assert.Null(Telefon.LetzterToast);
+            Assert.EndsWith("Treffpunkt ist um 6 Uhr am Busparkplatz.\nElternabend\nAm 3. Juli.\nSportfest\nAm 3. Juli.", g.Text);
+            Assert.Single(g.Text.Split('\n'), z => z == "Sportfest");
+        }
+
+        [Fact]
         public void OhneAntwortDesServers_zeigtFehler()
         {
             var daten = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schule.json")));

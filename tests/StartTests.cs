@@ -26,8 +26,9 @@ namespace Tests
             Assert.Equal("12", Host.Top.Intent.GetStringExtra("Schüler-Nummer"));
             Assert.Equal("7", Host.Top.Intent.GetStringExtra("Klassenstufe"));
 
-            // so liest CheckVplan die Anmeldedaten zurück
-            string ordner = Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/";
+            // so liest CheckVplan die Anmeldedaten zurück; sie stehen im eigenen Speicher der App, nicht im externen Speicher
+            Assert.False(File.Exists(Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/leer_1.txt"));
+            string ordner = Host.Top.FilesDir.Path + "/";
             string name = CheckVplan.Decrypt(File.ReadAllText(ordner + "leer_1.txt").Replace("\n", ""), "SECRET_PASSWORD_PLACEHOLDER_1");
             string passw = CheckVplan.Encrypt(name + "?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2");
             Assert.Equal("aberg", name);

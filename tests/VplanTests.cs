@@ -59,7 +59,7 @@ namespace Tests
         public void AbgelehnteAnmeldedaten_beendenPruefungOhneMeldung()
         {
             Angemeldet();
-            File.WriteAllText(Ordner + "leer.txt", CheckVplan.Encrypt("altes Kennwort", CheckVplan.Encrypt("aberg?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2") + "@"));
+            File.WriteAllText(Host.Top.FilesDir.Path + "/leer.txt", CheckVplan.Encrypt("altes Kennwort", CheckVplan.Encrypt("aberg?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2") + "@"));
             Pruefen();
             Assert.Empty(Host.Notifications);
             Assert.False(File.Exists(Ordner + "woche.txt"));

@@ -17,6 +17,7 @@ namespace Android.App
 
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
         protected internal virtual void OnResume() { }
+        protected internal virtual void OnDestroy() { }
 
         public virtual void SetContentView(int layoutResID) { Inhalt = Host.Inflate(layoutResID, this); }
 

@@ -20,6 +20,11 @@ namespace Android.Content
         public virtual bool StopService(Intent name) => Host.StopService(name);
 
         public virtual Java.Lang.Object GetSystemService(string name) => Host.GetSystemService(name);
+
+        // der eigene Speicher der App, für andere Apps nicht lesbar: die Einstellung ANDROID_DATA, sonst ein Ordner im Temp-Verzeichnis
+        public virtual Java.IO.File FilesDir =>
+            new Java.IO.File(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("ANDROID_DATA")
+                ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "talrerio-data"), "files"));
     }
 
     public class ComponentName : Java.Lang.Object

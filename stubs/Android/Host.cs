@@ -3,10 +3,12 @@
 // src/Resources/values/Strings.xml, runs services, delivers broadcasts, keeps toasts and notifications,
 // and takes the taps and typing of the device stand-in (stubs/Device).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Xml.Linq;
 using Android.Content;
 using Android.Views;
@@ -78,6 +80,7 @@ namespace Android.App
                 {
                     Top.OnResume();
                 }
+                activity.OnDestroy();
             }
         }
 
@@ -93,7 +96,35 @@ namespace Android.App
             {
                 if (view.Enabled && view.Clickable)
                 {
-                    view.PerformClick();
+                    UiThread.Ausfuehren(() => view.PerformClick());
+                }
+            }
+        }
+
+        // der UI-Thread: was ein Klick mit await zurückstellt, kommt in seine Warteschlange und läuft dort weiter,
+        // bis der Klick fertig ist (so wartet das Gerät wie ein Testlauf auf dem Telefon, bis die App ruht)
+        sealed class UiThread : SynchronizationContext
+        {
+            static readonly UiThread ui = new UiThread();
+            readonly BlockingCollection<Action> warteschlange = new BlockingCollection<Action>();
+            int offen;
+
+            public override void Post(SendOrPostCallback d, object state) => warteschlange.Add(() => d(state));
+            public override void OperationStarted() => Interlocked.Increment(ref offen);
+            public override void OperationCompleted() => Interlocked.Decrement(ref offen);
+
+            public static void Ausfuehren(Action aktion)
+            {
+                var vorher = Current;
+                SetSynchronizationContext(ui);
+                try
+                {
+                    aktion();
+                    while (Volatile.Read(ref ui.offen) > 0) { ui.warteschlange.Take()(); }
+                }
+                finally
+                {
+                    SetSynchronizationContext(vorher);
                 }
             }
         }
@@ -182,6 +213,7 @@ namespace Android.App
                 {
                     a.IsFinishing = true;
                     Activities.Remove(a);
+                    a.OnDestroy();
                 }
                 intents.ForEach(StartActivity);
             }

@@ -21,7 +21,7 @@ namespace Device
 
         public Schulserver Server { get; }
 
-        // datenDatei: die Daten des Schulservers (sonst schule.json); speicher: der Ordner des externen Speichers
+        // datenDatei: die Daten des Schulservers (sonst schule.json); speicher: der Ordner des externen Speichers (der eigene Speicher der App steht daneben)
         public Geraet(string datenDatei = null, string speicher = null)
         {
             var de = new CultureInfo("de-DE");
@@ -31,6 +31,7 @@ namespace Device
             if (speicher != null)
             {
                 System.Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", speicher);
+                System.Environment.SetEnvironmentVariable("ANDROID_DATA", speicher + "-data");
             }
             Host.Start(Assembly.Load("Test_App_Vertretungsplan_1"));
         }

@@ -173,7 +173,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 ergebnis_ges.Click += delegate
                 {
        
-                    if ((sport.Checked && anzahl_s == 4)|| (anzahl_s == 8))
+                    if ((sport.Checked && anzahl_s == 4)|| (!sport.Checked && anzahl_s == 8))
                     {
                        
                         mainLayout.RemoveView(ergebnis_ges);
@@ -190,7 +190,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                 {
                                     mv = mv + 1;
                                 }
-                                if (punkte_I[j] == 0)
+                                if (punkte_I[j] == 0 && !(sport.Checked && j >= 28 && j < 32)) //Sport zählt bei Attest nicht
                                 {
                                     zero = zero + 1;
                                     }
@@ -484,6 +484,12 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
             {
                 Toast.MakeText(this, "Fehler, bitte erneut versuchen!", ToastLength.Long).Show();
             }
+       }
+
+       protected override void OnDestroy()
+       {
+            abirechner = null; //die beendete Activity nicht festhalten
+            base.OnDestroy();
        }
 
         public void prf_click(Object check, int n)
@@ -1011,7 +1017,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             CheckBox ch = (CheckBox)check2;
                             ch.Click += delegate
                             {
-                                if (gestrichen[Button.Id - 1] == true)
+                                if (ch.Checked && gestrichen[Button.Id - 1] == true)
                                 {
                                     gew_button = Button;
                                     hj_streichen(0);

@@ -99,19 +99,27 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             mainLayout.AddView(absenden);
                             absenden.Click += delegate
                             {
-                                absenden.Enabled = false;
-                                htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid);
-                                htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
-                                if (htmlcode8 == "1")
+                                try
                                 {
-                                    string htmlcode = getHTML(GetString(Resource.String.link19) + "?gid=" + gid + "&sid=" + sid);
-                                    EinschrDetailActivity.einschrDetail.Finish();
-                                    Finish();
+                                    absenden.Enabled = false;
+                                    htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid);
+                                    htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
+                                    if (htmlcode8 == "1")
+                                    {
+                                        string htmlcode = getHTML(GetString(Resource.String.link19) + "?gid=" + gid + "&sid=" + sid);
+                                        EinschrDetailActivity.einschrDetail.Finish();
+                                        Finish();
+                                    }
+                                    else
+                                    {
+                                        Toast.MakeText(this, "Löschen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
+                                        absenden.Text = "Löschen nur innerhalb des zugelassenen Zeitraums möglich.";
+                                    }
                                 }
-                                else
+                                catch
                                 {
-                                    Toast.MakeText(this, "Löschen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
-                                    absenden.Text = "Löschen nur innerhalb des zugelassenen Zeitraums möglich.";
+                                    Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                                    Finish();
                                 }
                             };
                         }
@@ -127,9 +135,62 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             mainLayout.AddView(absenden);
                             absenden.Click += delegate
                             {
+                                try
+                                {
+                                    absenden.Enabled = false;
+                                    //Zeitraum der Einschreibung ist zur Zeit
+                                    htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid);
+                                    htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
+                                    if (htmlcode8 == "1")
+                                    {
+                                        //überprüfen ob noch Plätze vorhanden sind
+                                        htmlcode5 = getHTML(GetString(Resource.String.link15) + "?gid=" + eid);
+                                        htmlcode5 = htmlcode5.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>\n", "");
+                                        parts5 = htmlcode5.Split('$');
+                                        if (Int32.Parse(parts5[i * 7]) - Int32.Parse(parts5[i * 7 - 6]) > 0)
+                                        {
+                                            string htmlcode = getHTML(GetString(Resource.String.link20) + "?gid=" + parts6[0] + "&gid2=" + gid + "&eid=" + eid + "&sid=" + sid);
+                                            EinschrDetailActivity.einschrDetail.Finish();
+                                            Finish();
+                                        }
+                                        else
+                                        {
+                                            Toast.MakeText(this, "Eintragen nicht erfolgreich. Diese Gruppe ist bereits vollständig belegt!", ToastLength.Long).Show();
+                                            plaetze.Text = "freie Plätze: 0 (von " + parts5[i * 7] + ")";
+                                            info.Text = "Diese Gruppe ist bereits vollständig belegt!";
+                                            mainLayout.RemoveView(absenden);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        Toast.MakeText(this, "Eintragen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
+                                        absenden.Text = "Einschreibung nur innerhalb des zugelassenen Zeitraums möglich.";
+                                    }
+                                }
+                                catch
+                                {
+                                    Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                                    Finish();
+                                }
+                            };
+                        }
+                    }
+                    else
+                    {
+                        if (htmlcode8 == "1") { absenden.Text = "Für diese Gruppe eintragen"; }
+                        else
+                        {
+                            absenden.Text = "Einschreibung nur innerhalb des zugelassenen Zeitraums möglich.";
+                            absenden.Enabled = false;
+                        }
+                        mainLayout.AddView(absenden);
+                        absenden.Click += delegate
+                        {
+                            try
+                            {
                                 absenden.Enabled = false;
-                                //Zeitraum der Einschreibung ist zur Zeit
-                                htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid);
+                                //prüfen ob Einschreibung zur Zeit 
+                                htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid); 
                                 htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
                                 if (htmlcode8 == "1")
                                 {
@@ -139,7 +200,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                     parts5 = htmlcode5.Split('$');
                                     if (Int32.Parse(parts5[i * 7]) - Int32.Parse(parts5[i * 7 - 6]) > 0)
                                     {
-                                        string htmlcode = getHTML(GetString(Resource.String.link20) + "?gid=" + parts6[0] + "&gid2=" + gid + "&eid=" + eid + "&sid=" + sid);
+                                        string htmlcode = getHTML(GetString(Resource.String.link18) + "?gid= " + gid + "&sid=" + sid + "&eid=" + eid);
                                         EinschrDetailActivity.einschrDetail.Finish();
                                         Finish();
                                     }
@@ -156,48 +217,11 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                     Toast.MakeText(this, "Eintragen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
                                     absenden.Text = "Einschreibung nur innerhalb des zugelassenen Zeitraums möglich.";
                                 }
-                            };
-                        }
-                    }
-                    else
-                    {
-                        if (htmlcode8 == "1") { absenden.Text = "Für diese Gruppe eintragen"; }
-                        else
-                        {
-                            absenden.Text = "Einschreibung nur innerhalb des zugelassenen Zeitraums möglich.";
-                            absenden.Enabled = false;
-                        }
-                        mainLayout.AddView(absenden);
-                        absenden.Click += delegate
-                        {
-                            absenden.Enabled = false;
-                            //prüfen ob Einschreibung zur Zeit 
-                            htmlcode8 = getHTML(GetString(Resource.String.link17) + "?eid=" + eid); 
-                            htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
-                            if (htmlcode8 == "1")
-                            {
-                                //überprüfen ob noch Plätze vorhanden sind
-                                htmlcode5 = getHTML(GetString(Resource.String.link15) + "?gid=" + eid);
-                                htmlcode5 = htmlcode5.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>\n", "");
-                                parts5 = htmlcode5.Split('$');
-                                if (Int32.Parse(parts5[i * 7]) - Int32.Parse(parts5[i * 7 - 6]) > 0)
-                                {
-                                    string htmlcode = getHTML(GetString(Resource.String.link18) + "?gid= " + gid + "&sid=" + sid + "&eid=" + eid);
-                                    EinschrDetailActivity.einschrDetail.Finish();
-                                    Finish();
-                                }
-                                else
-                                {
-                                    Toast.MakeText(this, "Eintragen nicht erfolgreich. Diese Gruppe ist bereits vollständig belegt!", ToastLength.Long).Show();
-                                    plaetze.Text = "freie Plätze: 0 (von " + parts5[i * 7] + ")";
-                                    info.Text = "Diese Gruppe ist bereits vollständig belegt!";
-                                    mainLayout.RemoveView(absenden);
-                                }
                             }
-                            else
+                            catch
                             {
-                                Toast.MakeText(this, "Eintragen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
-                                absenden.Text = "Einschreibung nur innerhalb des zugelassenen Zeitraums möglich.";
+                                Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                                Finish();
                             }
                         };
                     }

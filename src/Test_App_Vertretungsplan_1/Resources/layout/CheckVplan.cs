@@ -29,8 +29,8 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 {
                     try
                     {
-                        sum = Decrypt(System.IO.File.ReadAllText(IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/", "leer_1.txt")).Replace("\n", ""), "SECRET_PASSWORD_PLACEHOLDER_1");
-                        string ytMax = IO.File.ReadAllText(IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/", "leer.txt")).Replace("\n", "");
+                        sum = Decrypt(System.IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer_1.txt")).Replace("\n", ""), "SECRET_PASSWORD_PLACEHOLDER_1");
+                        string ytMax = IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer.txt")).Replace("\n", "");
                         string passw = Encrypt(sum + "?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2");
                         xam = Decrypt(ytMax, passw + "@");
                     }
@@ -79,14 +79,14 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             int tagIndex = (int)temp.DayOfWeek - 1;
                             DateTime montag = temp.AddDays(-tagIndex);
 
-                            if (today.ToString("ddd") == "So")
+                            if (today.DayOfWeek == DayOfWeek.Sunday)
                             {
                                 datum.Add(montag.AddDays(-7).ToShortDateString());
                             }
                             datum.Add(montag.ToShortDateString());
                             datum.Add(montag.AddDays(7).ToShortDateString());
                             datum.Add(montag.AddDays(14).ToShortDateString());
-                            if (today.ToString("ddd") != "So")
+                            if (today.DayOfWeek != DayOfWeek.Sunday)
                             {
                                 datum.Add(montag.AddDays(21).ToShortDateString());
                             }
@@ -108,7 +108,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
         {
             ConnectivityManager connectivityManager = (ConnectivityManager)(GetSystemService(ConnectivityService));
             NetworkInfo activeConnection = connectivityManager.GetNetworkInfo(ConnectivityType.Wifi);
-            if (activeConnection.IsConnected)
+            if (activeConnection != null && activeConnection.IsConnected)
             {
                 StartTimer();
             }
@@ -128,11 +128,11 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
         {
             if (getInternetConnection())
             {
-                DateTimeFormatInfo myCI = DateTimeFormatInfo.CurrentInfo;
+                DateTimeFormatInfo myCI = CultureInfo.GetCultureInfo("de-DE").DateTimeFormat; //Wochen wie im Plan der Schule, gleich welche Sprache das Gerät hat
                 System.DateTime current = System.DateTime.Today;
                 int week = myCI.Calendar.GetWeekOfYear(current, myCI.CalendarWeekRule, myCI.FirstDayOfWeek);
 
-                if (current.ToString("ddd") == "So" || current.ToString("ddd") == "Sa")
+                if (current.DayOfWeek == DayOfWeek.Sunday || current.DayOfWeek == DayOfWeek.Saturday)
                 {
                     week += 1;
                 }
@@ -211,6 +211,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
         private void Check_neue_Vertretung()
         {
             htmlcode = getHTML(link_aktuell);
+            htmlcode_unten = ""; //Rest der vorigen Prüfung nicht mitschleppen
             int anzahl_tage = htmlcode.Split(new string[] { "<table class=\"subst\" >" }, StringSplitOptions.None).Length - 1;
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -20,11 +21,13 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
             EditText kennwort = FindViewById<EditText>(Resource.Id.kennwort);
             Button anmelden = FindViewById<Button>(Resource.Id.anmelden);
 
-            anmelden.Click += delegate
+            anmelden.Click += async delegate
             {
+                anmelden.Enabled = false;
                 try
                 {
-                    string antwort = Server.getHTML(GetString(Resource.String.VerPlanKlasseClient) + "?anmeldename=" + Uri.EscapeDataString(name.Text) + "&kennwort=" + Uri.EscapeDataString(kennwort.Text)).Replace("\n", "");
+                    string anfrage = GetString(Resource.String.VerPlanKlasseClient) + "?anmeldename=" + Uri.EscapeDataString(name.Text) + "&kennwort=" + Uri.EscapeDataString(kennwort.Text);
+                    string antwort = (await Task.Run(() => Server.getHTML(anfrage))).Replace("\n", ""); //der UI-Thread wartet nicht auf den Server
                     if (antwort == "fehler")
                     {
                         Toast.MakeText(this, "Anmeldung fehlgeschlagen! Benutzername oder Kennwort ist falsch.", ToastLength.Long).Show();
@@ -32,8 +35,8 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                     }
                     string[] schueler = antwort.Split(',');
 
-                    //Anmeldedaten so speichern, wie CheckVplan sie wieder ausliest
-                    string dirnpath = Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/";
+                    //Anmeldedaten so speichern, wie CheckVplan sie wieder ausliest: im eigenen Speicher der App, den andere Apps nicht lesen
+                    string dirnpath = FilesDir.Path + "/";
                     Directory.CreateDirectory(dirnpath);
                     File.WriteAllText(dirnpath + "leer_1.txt", CheckVplan.Encrypt(name.Text, "SECRET_PASSWORD_PLACEHOLDER_1"));
                     File.WriteAllText(dirnpath + "leer.txt", CheckVplan.Encrypt(kennwort.Text, CheckVplan.Encrypt(name.Text + "?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2") + "@"));
@@ -47,6 +50,10 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 catch
                 {
                     Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                }
+                finally
+                {
+                    anmelden.Enabled = true;
                 }
             };
         }

@@ -109,13 +109,21 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         b.Text = "Veranstaltung beitreten";
                         b.Click += delegate (object sender, EventArgs e)
                         {
-                            getHTML(GetString(Resource.String.joinVeranstaltungHTML) + "?sid=" + sid + "&vid=" + id_v);
-                            NachhilfeActivity.nachhilfe.Finish();
-                            nachhilfe_3.Finish();
-                            Finish();
-                            Intent getNachhilfeActivity = new Intent(this, typeof(NachhilfeActivity));
-                            getNachhilfeActivity.PutExtra("Schüler-Nummer", sid);
-                            this.StartActivity(getNachhilfeActivity);
+                            try
+                            {
+                                getHTML(GetString(Resource.String.joinVeranstaltungHTML) + "?sid=" + sid + "&vid=" + id_v);
+                                NachhilfeActivity.nachhilfe.Finish();
+                                nachhilfe_3.Finish();
+                                Finish();
+                                Intent getNachhilfeActivity = new Intent(this, typeof(NachhilfeActivity));
+                                getNachhilfeActivity.PutExtra("Schüler-Nummer", sid);
+                                this.StartActivity(getNachhilfeActivity);
+                            }
+                            catch
+                            {
+                                Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                                Finish();
+                            }
                         };
                     }
                     else if (result == "1")
@@ -123,16 +131,24 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         b.Text = "Veranstaltung verlassen";
                         b.Click += delegate (object sender, EventArgs e)
                         {
-                            getHTML(GetString(Resource.String.leaveVeranstaltungHTML) + "?sid=" + sid + "&vid=" + id_v);
-                            NachhilfeActivity.nachhilfe.Finish();
-                            if (nachhilfe_3 != null)
+                            try
                             {
-                                nachhilfe_3.Finish();
+                                getHTML(GetString(Resource.String.leaveVeranstaltungHTML) + "?sid=" + sid + "&vid=" + id_v);
+                                NachhilfeActivity.nachhilfe.Finish();
+                                if (nachhilfe_3 != null)
+                                {
+                                    nachhilfe_3.Finish();
+                                }
+                                Finish();
+                                Intent getNachhilfeActivity = new Intent(this, typeof(NachhilfeActivity));
+                                getNachhilfeActivity.PutExtra("Schüler-Nummer", sid);
+                                this.StartActivity(getNachhilfeActivity);
                             }
-                            Finish();
-                            Intent getNachhilfeActivity = new Intent(this, typeof(NachhilfeActivity));
-                            getNachhilfeActivity.PutExtra("Schüler-Nummer", sid);
-                            this.StartActivity(getNachhilfeActivity);
+                            catch
+                            {
+                                Toast.MakeText(this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show();
+                                Finish();
+                            }
                         };
                     }
                     else

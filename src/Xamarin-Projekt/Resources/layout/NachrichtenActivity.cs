@@ -102,8 +102,8 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 {
                     int i = htmlcode.IndexOf("class=\"active hidden-phone\"");
                     l = htmlcode.Remove(0, i);
-                    i = htmlcode.IndexOf("class=\"icon-next\"");
-                    l = htmlcode.Remove(i);
+                    i = l.IndexOf("class=\"icon-next\"");
+                    l = l.Remove(i);
                     if (l.Contains("title=\"Weiter\""))
                     {
                         i = l.IndexOf("title=\"Weiter\"");
@@ -185,7 +185,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 
                 htmlcode_ges = htmlcode_ges + htmlcode; //neue Seite mit alter Seite zusammenfügen
 
-                while (check(htmlcode, out link))
+                if (check(htmlcode, out link)) //weitere Seiten holt der rekursive Aufruf
                 {
                     link = "http://www.school.example" + link;
                     htmlcode = getHTML(link);

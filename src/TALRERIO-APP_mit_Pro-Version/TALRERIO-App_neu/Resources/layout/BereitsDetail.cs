@@ -91,24 +91,32 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 				aLayout.AddView (absenden);
 
 				absenden.Click += delegate {
-					absenden.Enabled = false;
-					htmlcode8 = GetString (Resource.String.pruf_za);
-					htmlcode8 = getHTML (htmlcode8 + "?eid=" + eid);
-
-					htmlcode8 = htmlcode8.Replace ("<html>\n<body>\n", "");
-					htmlcode8 = htmlcode8.Replace ("</body>\n</html>", "");
-
-					if(htmlcode8 == "1")
+					try
 					{
-						var htmlcode7 = GetString (Resource.String.loes_sus_auser_gr);
-						getHTML (htmlcode7 + "?gid=" + gid + "&sid=" + sid);
-						Finish ();
+						absenden.Enabled = false;
+						htmlcode8 = GetString (Resource.String.pruf_za);
+						htmlcode8 = getHTML (htmlcode8 + "?eid=" + eid);
+
+						htmlcode8 = htmlcode8.Replace ("<html>\n<body>\n", "");
+						htmlcode8 = htmlcode8.Replace ("</body>\n</html>", "");
+
+						if(htmlcode8 == "1")
+						{
+							var htmlcode7 = GetString (Resource.String.loes_sus_auser_gr);
+							getHTML (htmlcode7 + "?gid=" + gid + "&sid=" + sid);
+							Finish ();
+						}
+						else
+						{
+							Toast.MakeText(this, "Löschen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
+							absenden.Text = "Löschen nur innerhalb des zugelassenen Zeitraums möglich.";
+
+						}
 					}
-					else
+					catch
 					{
-						Toast.MakeText(this, "Löschen nicht erfolgreich. Der Zeitraum der Einschreibung ist abgelaufen.", ToastLength.Long).Show();
-						absenden.Text = "Löschen nur innerhalb des zugelassenen Zeitraums möglich.";
-
+						Toast.MakeText (this, "Server antwortet nicht!\nBitte erneut versuchen!", ToastLength.Long).Show ();
+						Finish ();
 					}
 				};
 
