@@ -14,7 +14,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
     [Service]
     partial class CheckVplan : IntentService
     {
-        public static string bname, pwort, htmlcode_1, sum, xam, klassenstufe, klasse, link_aktuell, klasse_link = "00", htmlcode_unten = "", aktuelle_klasse = null, ergebnis_string_klassen, endtext, htmlcode, woche_alt;
+        public static string bname, pwort, htmlcode_1, klassenstufe, klasse, link_aktuell, klasse_link = "00", htmlcode_unten = "", aktuelle_klasse = null, ergebnis_string_klassen, endtext, htmlcode, woche_alt;
         public static int klassenstf;
         public static List<string> klassen = new List<string>(), datum = new List<string>(), endtext_liste = new List<string>(), alttext_liste = new List<string>();
         public static int y = 0;
@@ -29,30 +29,26 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 {
                     try
                     {
-                        sum = Decrypt(System.IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer_1.txt")).Replace("\n", ""), "SECRET_PASSWORD_PLACEHOLDER_1");
-                        string ytMax = IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer.txt")).Replace("\n", "");
-                        string passw = Encrypt(sum + "?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2");
-                        xam = Decrypt(ytMax, passw + "@");
+                        bname = Decrypt(System.IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer_1.txt")).Replace("\n", ""), "SECRET_PASSWORD_PLACEHOLDER_1");
+                        string pwort_verschluesselt = IO.File.ReadAllText(IO.Path.Combine(FilesDir.Path, "leer.txt")).Replace("\n", "");
+                        string passw = Encrypt(bname + "?..debug..", "SECRET_PASSWORD_PLACEHOLDER_2");
+                        pwort = Decrypt(pwort_verschluesselt, passw + "@");
                     }
                     catch
                     {
-                        sum = "";
-                        xam = "";
+                        bname = "";
+                        pwort = "";
                     }
-                    bname = sum;
-                    pwort = xam;
 
-                    string html = GetString(Resource.String.VerPlanKlasseClient);
-                    html += "?anmeldename=" + System.Uri.EscapeDataString(bname ?? "") + "&kennwort=" + System.Uri.EscapeDataString(pwort ?? "");
+                    string anfrage = GetString(Resource.String.VerPlanKlasseClient);
+                    anfrage += "?anmeldename=" + System.Uri.EscapeDataString(bname ?? "") + "&kennwort=" + System.Uri.EscapeDataString(pwort ?? "");
 
-                    htmlcode_1 = getHTML(html);
+                    htmlcode_1 = getHTML(anfrage);
                     htmlcode_1 = htmlcode_1.Replace("\n", "");
                     string[] htmlcode_1_liste = htmlcode_1.Split(',');
 
-                    xam = "";
                     bname = "";
                     pwort = "";
-                    sum = "";
 
                     if (htmlcode_1 != "fehler")
                     {
@@ -75,9 +71,8 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             }
                             aktuelle_klasse = aktuelle_klasse.Replace(" ", "");
                             DateTime today = DateTime.Today;
-                            DateTime temp = DateTime.Today;
-                            int tagIndex = (int)temp.DayOfWeek - 1;
-                            DateTime montag = temp.AddDays(-tagIndex);
+                            int tagIndex = (int)today.DayOfWeek - 1;
+                            DateTime montag = today.AddDays(-tagIndex);
 
                             if (today.DayOfWeek == DayOfWeek.Sunday)
                             {
@@ -281,7 +276,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 
             // --------------Vergleich-ob-neuer-Vertretungsplan
             tage = "";
-            Boolean ist_neue_Vtretung_da = false;
+            Boolean ist_neue_Vertretung_da = false;
             for (int i = 0; i < anzahl_tage; i++)
             {
                 if (alttext_liste[i] != endtext_liste[i])
@@ -291,40 +286,40 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         if (i == 0)
                         {
                             tage += " Montag";
-                            ist_neue_Vtretung_da = true;
+                            ist_neue_Vertretung_da = true;
                         }
                         if (i == 1)
                         {
                             if (tage.Length>3)
                                 tage += ",";
                             tage += " Dienstag";
-                            ist_neue_Vtretung_da = true;
+                            ist_neue_Vertretung_da = true;
                         }
                         if (i == 2)
                         {
                             if (tage.Length > 3)
                                 tage += ",";
                             tage += " Mittwoch";
-                            ist_neue_Vtretung_da = true;
+                            ist_neue_Vertretung_da = true;
                         }
                         if (i == 3)
                         {
                             if (tage.Length > 3)
                                 tage += ",";
                             tage += " Donnerstag";
-                            ist_neue_Vtretung_da = true;
+                            ist_neue_Vertretung_da = true;
                         }
                         if (i == 4)
                         {
                             if (tage.Length > 3)
                                 tage += ",";
                             tage += " Freitag";
-                            ist_neue_Vtretung_da = true;
+                            ist_neue_Vertretung_da = true;
                         }
                     }
                 }
             }
-            if (ist_neue_Vtretung_da == true)
+            if (ist_neue_Vertretung_da == true)
             {
                 Create_Notification();
             }
@@ -347,14 +342,13 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 }
                 if (ist_sound_an == true)
                 {
-                    System.Boolean val_fromNotification = true;
                     Intent intent = new Intent(this, typeof(LoginActivity));
-                    intent.PutExtra("fromNotification", val_fromNotification);
+                    intent.PutExtra("fromNotification", true);
 
                     TaskStackBuilder taskStackBuilder = TaskStackBuilder.Create(this);
                     taskStackBuilder.AddParentStack(Java.Lang.Class.FromType(typeof(LoginActivity)));
                     taskStackBuilder.AddNextIntent(intent);
-                    PendingIntent pendingIntent = taskStackBuilder.GetPendingIntent(0, (PendingIntentFlags)PendingIntentFlags.UpdateCurrent);
+                    PendingIntent pendingIntent = taskStackBuilder.GetPendingIntent(0, PendingIntentFlags.UpdateCurrent);
 
                     Notification notification = new Notification.Builder(this)
                    .SetDefaults(NotificationDefaults.Sound)
@@ -369,14 +363,13 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 }
                 else
                 {
-                    System.Boolean val_fromNotification = true;
                     Intent intent = new Intent(this, typeof(LoginActivity));
-                    intent.PutExtra("fromNotification", val_fromNotification);
+                    intent.PutExtra("fromNotification", true);
 
                     TaskStackBuilder taskStackBuilder = TaskStackBuilder.Create(this);
                     taskStackBuilder.AddParentStack(Java.Lang.Class.FromType(typeof(LoginActivity)));
                     taskStackBuilder.AddNextIntent(intent);
-                    PendingIntent pendingIntent = taskStackBuilder.GetPendingIntent(0, (PendingIntentFlags)PendingIntentFlags.UpdateCurrent);
+                    PendingIntent pendingIntent = taskStackBuilder.GetPendingIntent(0, PendingIntentFlags.UpdateCurrent);
 
                     Notification notification = new Notification.Builder(this)
                    .SetContentTitle("TALRERIO-App")
@@ -431,7 +424,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             sw.Close();
                     }
 
-                    Klassen_in_Spinner();
+                    Klassen_in_Liste();
                 }
                 else
                 {
@@ -440,7 +433,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         ergebnis_string_klassen = IO.File.ReadAllText(IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.Path + "/VertretungsplanDaten/", "Klassen.txt"));
                     }
                     catch { }
-                    Klassen_in_Spinner();
+                    Klassen_in_Liste();
                 }
             }
             catch
@@ -462,16 +455,15 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
             alttext_liste.Add("alttext4");
         }
 
-        private void Klassen_in_Spinner()
+        private void Klassen_in_Liste()
         {
             do
             {
-                string html2_2 = ergebnis_string_klassen;
-                int asd = ergebnis_string_klassen.IndexOf(",", 0);
-                String html3_1 = html2_2.Remove(asd);
+                int komma = ergebnis_string_klassen.IndexOf(",", 0);
+                String eintrag = ergebnis_string_klassen.Remove(komma);
 
-                klassen.Add(html3_1);
-                ergebnis_string_klassen = ergebnis_string_klassen.Replace(html3_1 + ",", "");
+                klassen.Add(eintrag);
+                ergebnis_string_klassen = ergebnis_string_klassen.Replace(eintrag + ",", "");
             } while (ergebnis_string_klassen.Length >= 19);//--------------einzige-sichere-methode-weil-innerhalb-nur-strings-sind-und-die-unten-wieder-welche-sind-K1,-19-ist-ein-randwert
         }
 
