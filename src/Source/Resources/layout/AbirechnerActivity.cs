@@ -72,13 +72,13 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 mainLayout.AddView(txt_z);
                 buttons(5, null,null);
 
-                TextView txt_zaehler_1 = new TextView(this);
-                txt_zaehler_1.Text = "Fächer mit erhöhtem Anforderungsniveau";
-                mainLayout.AddView(txt_zaehler_1);
+                TextView txt_ea = new TextView(this);
+                txt_ea.Text = "Fächer mit erhöhtem Anforderungsniveau";
+                mainLayout.AddView(txt_ea);
 
-                TextView txt_zaehler_2 = new TextView(this);
-                txt_zaehler_2.Text = "Aus Klasse 5 bis 10 fortgeführte Fremdsprache";
-                mainLayout.AddView(txt_zaehler_2);
+                TextView txt_2 = new TextView(this);
+                txt_2.Text = "Aus Klasse 5 bis 10 fortgeführte Fremdsprache";
+                mainLayout.AddView(txt_2);
                 buttons(9, null,null);
 
                 TextView txt_3 = new TextView(this);
@@ -91,9 +91,9 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 mainLayout.AddView(txt_4);
                 buttons(17, null,null);
 
-                TextView txt_nenner_1 = new TextView(this);
-                txt_nenner_1.Text = "Fächer mit grundlegendem Anforderungsniveau";
-                mainLayout.AddView(txt_nenner_1);
+                TextView txt_ga = new TextView(this);
+                txt_ga.Text = "Fächer mit grundlegendem Anforderungsniveau";
+                mainLayout.AddView(txt_ga);
 
                 TextView txt_5 = new TextView(this);
                 txt_5.Text = "musisch-künstlerisches Fach";
@@ -371,7 +371,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         {
                             if (anzahl_nachprf == 1)
                             {
-                                for (int p = 0; p < 3; p++)
+                                for (int p = 0; p < nachprf.Length; p++)
                                 {
                                     if (nachprf[p] == true)
                                     {
@@ -395,7 +395,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             { 
                                 punkte_1 = false;
                                 int zwischen_nachprf = 0;
-                                for (int h = 0; h < 3; h++)
+                                for (int h = 0; h < nachprf.Length; h++)
                                 {
                                     if (nachprf[h] == true)
                                     {
@@ -580,7 +580,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         {
                             if (nachprf[counter - 1] == true)
                             {
-                                nach_nachprf[i] = Convert.ToInt16(Math.Round((Convert.ToDouble(2 * a[i] + 15) / (Convert.ToDouble(3))), 0));
+                                nach_nachprf[i] = (int)Math.Round((2 * a[i] + 15) / 3.0);
                             }
                             else
                             {
@@ -607,15 +607,15 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
             }
         }
 
-        public void anzeige(int punkte, object name)
+        public void anzeige(int punkte, object button)
         {
             try
             {
-                Button namee = (Button)name;
+                Button quali = (Button)button;
 
-                if (namee.Id <= 48)
+                if (quali.Id <= 48)
                 {
-                    if ((namee.Id) % 2 != 0)
+                    if ((quali.Id) % 2 != 0)
                     {
                         hj = 1;
                     }
@@ -624,7 +624,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         hj = 2;
                     }
 
-                    if ((namee.Id) % 4 == 3 || (namee.Id) % 4 == 0)
+                    if ((quali.Id) % 4 == 3 || (quali.Id) % 4 == 0)
                     {
                         klasse = 12;
                     }
@@ -633,33 +633,33 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                         klasse = 11;
                     }
 
-                    namee.Text = hj + ". Halbjahr Klasse " + klasse + ": " + punkte;
+                    quali.Text = hj + ". Halbjahr Klasse " + klasse + ": " + punkte;
 
-                    punkte_I[namee.Id - 1] = punkte;
+                    punkte_I[quali.Id - 1] = punkte;
 
                     aktualisiere_summe(punkte_I, out summe_I);
                 }
                 else
                 {
-                    namee.Text = punkte + "";
-                    punkte_II[namee.Id - 49] = punkte;
+                    quali.Text = punkte + "";
+                    punkte_II[quali.Id - 49] = punkte;
                     aktualisiere_summe(punkte_II, out summe_II);
                 }
 
                 if (punkte != 1)
                 {
-                    namee.Text = namee.Text + " Punkte";
+                    quali.Text = quali.Text + " Punkte";
                 }
                 else
                 {
-                    namee.Text = namee.Text + " Punkt";
+                    quali.Text = quali.Text + " Punkt";
                 }
 
-                if (namee.Id < 49)
+                if (quali.Id < 49)
                 {
-                    if (gestrichen[namee.Id - 1])
+                    if (gestrichen[quali.Id - 1])
                     {
-                        namee.Text = namee.Text + " (gestrichen)";
+                        quali.Text = quali.Text + " (gestrichen)";
                     }
                 }
             }
@@ -924,8 +924,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                     if (gew_button != quali)
                     {
                         gew_button = quali;
-                        Button gew = (Button)gew_button;
-                        gew.SetBackgroundColor(Android.Graphics.Color.SkyBlue);
+                        quali.SetBackgroundColor(Android.Graphics.Color.SkyBlue);
                         update_streichen();
                     }
                     else
