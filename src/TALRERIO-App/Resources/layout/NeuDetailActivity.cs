@@ -106,7 +106,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                     htmlcode8 = htmlcode8.Replace("<html>\n<body>\n", "").Replace("</body>\n</html>", "");
                                     if (htmlcode8 == "1")
                                     {
-                                        string htmlcode = getHTML(GetString(Resource.String.link19) + "?gid=" + gid + "&sid=" + sid);
+                                        getHTML(GetString(Resource.String.link19) + "?gid=" + gid + "&sid=" + sid);
                                         EinschrDetailActivity.einschrDetail.Finish();
                                         Finish();
                                     }
@@ -149,7 +149,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                         parts5 = htmlcode5.Split('$');
                                         if (Int32.Parse(parts5[i * 7]) - Int32.Parse(parts5[i * 7 - 6]) > 0)
                                         {
-                                            string htmlcode = getHTML(GetString(Resource.String.link20) + "?gid=" + parts6[0] + "&gid2=" + gid + "&eid=" + eid + "&sid=" + sid);
+                                            getHTML(GetString(Resource.String.link20) + "?gid=" + parts6[0] + "&gid2=" + gid + "&eid=" + eid + "&sid=" + sid);
                                             EinschrDetailActivity.einschrDetail.Finish();
                                             Finish();
                                         }
@@ -200,7 +200,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                                     parts5 = htmlcode5.Split('$');
                                     if (Int32.Parse(parts5[i * 7]) - Int32.Parse(parts5[i * 7 - 6]) > 0)
                                     {
-                                        string htmlcode = getHTML(GetString(Resource.String.link18) + "?gid= " + gid + "&sid=" + sid + "&eid=" + eid);
+                                        getHTML(GetString(Resource.String.link18) + "?gid= " + gid + "&sid=" + sid + "&eid=" + eid);
                                         EinschrDetailActivity.einschrDetail.Finish();
                                         Finish();
                                     }

@@ -117,21 +117,21 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                     string[] html_ergebnis3 = html_erg3.Split('$');
 
                     anzahl_gruppen = int.Parse(html_ergebnis3[0]);
-                    int ine = -1;
+                    int kursstufe = -1;
 
                     for (int i = 1; i <= anzahl_gruppen; i++)
                     {
                         ks = double.Parse(html_ergebnis3[(i * 7) - 4]);
-                        for (double erg = 7; erg >= 0 && ks > 0 && ine != n; erg--)
+                        for (double j = 7; j >= 0 && ks > 0 && kursstufe != n; j--)
                         {
-                            if (ks >= Math.Pow(2, erg))
+                            if (ks >= Math.Pow(2, j))
                             {
-                                ks -= Math.Pow(2, erg);
-                                ine = int.Parse(erg.ToString());
+                                ks -= Math.Pow(2, j);
+                                kursstufe = (int)j;
                             }
                         }
                     }
-                    if (ine == n)
+                    if (kursstufe == n)
                     {
                         anzahl_gruppen_ende = 1;
                     }

@@ -102,7 +102,7 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 						if (ks >= Math.Pow (2, j)) 
 						{	
 							ks = ks - Math.Pow (2, j);
-							kursstufe = int.Parse (j.ToString ()); 
+							kursstufe = (int)j;
 						}
 					}
 
