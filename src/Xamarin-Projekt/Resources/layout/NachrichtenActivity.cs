@@ -38,50 +38,50 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                 //anzeigen
                 for (int h = 1; h <= anzahl_headlines; h++)
                 {
-                    string test = htmlcode_ges;
-                    String x;
+                    string headline = htmlcode_ges;
+                    String text;
                     TextView th = new TextView(this);
                     th.SetTypeface(null, TypefaceStyle.Bold); //headline Fett
-                    test = test.Remove(test.IndexOf("</a>"));
+                    headline = headline.Remove(headline.IndexOf("</a>"));
                     htmlcode_ges = htmlcode_ges.Remove(0, htmlcode_ges.IndexOf("<p>"));
-                    th.Text = Android.Text.Html.FromHtml(test).ToString(); //headline text
+                    th.Text = Android.Text.Html.FromHtml(headline).ToString(); //headline text
 
                     //Beginn des Text
-                    x = htmlcode_ges;
+                    text = htmlcode_ges;
 
                     //halber Textabschnitt von "<p>" bis "HERVORHEBUNG_HEADLINE"
-                    if (x.Contains("HERVORHEBUNG_HEADLINE"))
+                    if (text.Contains("HERVORHEBUNG_HEADLINE"))
                     {
-                        int del_x = x.LastIndexOf("</p>", x.IndexOf("HERVORHEBUNG_HEADLINE"));
-                        x = x.Remove(del_x + 3);
-                        htmlcode_ges = htmlcode_ges.Remove(0, del_x + 4);
+                        int del_text = text.LastIndexOf("</p>", text.IndexOf("HERVORHEBUNG_HEADLINE"));
+                        text = text.Remove(del_text + 3);
+                        htmlcode_ges = htmlcode_ges.Remove(0, del_text + 4);
                     }
 
                     TextView tc = new TextView(this);
 
                     //Email auslesen
-                    if (x.Contains("Diese E-Mail-Adresse ist vor Spambots geschützt! Zur Anzeige muss JavaScript eingeschaltet sein!"))
+                    if (text.Contains("Diese E-Mail-Adresse ist vor Spambots geschützt! Zur Anzeige muss JavaScript eingeschaltet sein!"))
                     {
-                        int f1 = x.IndexOf("Diese E-Mail-Adresse ist vor Spambots geschützt! Zur Anzeige muss JavaScript eingeschaltet sein!</span>");
-                        int f2 = x.LastIndexOf("<span", f1);
-                        x = x.Remove(f2, f1 - f2 + 103);
-                        if (x[f2-1] == '>' && x[f2-2] == 'a')
+                        int f1 = text.IndexOf("Diese E-Mail-Adresse ist vor Spambots geschützt! Zur Anzeige muss JavaScript eingeschaltet sein!</span>");
+                        int f2 = text.LastIndexOf("<span", f1);
+                        text = text.Remove(f2, f1 - f2 + 103);
+                        if (text[f2-1] == '>' && text[f2-2] == 'a')
                         {
-                            int f3 = x.LastIndexOf("<a", f2);
-                            if (x[f3 + 2] == ' ' && x[f3 + 3] == 'h' && x[f3 + 4] == 'r' && x[f3 + 5] == 'e' && x[f3 + 6] == 'f')
+                            int f3 = text.LastIndexOf("<a", f2);
+                            if (text[f3 + 2] == ' ' && text[f3 + 3] == 'h' && text[f3 + 4] == 'r' && text[f3 + 5] == 'e' && text[f3 + 6] == 'f')
                             {
-                                x = x.Remove(f3, (f2 - f3));
-                                x = x.Insert(f3, "(Aufgrund von sicherheitstechnischen Gründen kann die E-Mail-Adresse nicht ausgelesen werden.)");
+                                text = text.Remove(f3, (f2 - f3));
+                                text = text.Insert(f3, "(Aufgrund von sicherheitstechnischen Gründen kann die E-Mail-Adresse nicht ausgelesen werden.)");
                             }
                         }
                     }
 
                     //Endfall wenn letzter Beitrag
-                    if (x.Contains("</div") && (h == anzahl_headlines))
+                    if (text.Contains("</div") && (h == anzahl_headlines))
                     {
-                        x = x.Remove(x.IndexOf("</div"));
+                        text = text.Remove(text.IndexOf("</div"));
                     }
-                    tc.TextFormatted = Android.Text.Html.FromHtml(x); //html text
+                    tc.TextFormatted = Android.Text.Html.FromHtml(text); //html text
                     tc.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance; //Klickbare Links
 
                     l.AddView(th);
