@@ -75,11 +75,11 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
                             int id_n = Int32.Parse(nsListe[h * 5 - 4]);
                             string fach = nsListe[h * 5 - 3];
                             int id_tag = Int32.Parse(nsListe[h * 5 - 2]);
-                            string[] zndf = (nsListe[h * 5 - 1]).Split(':');
+                            string[] zn = (nsListe[h * 5 - 1]).Split(':');
                             string raum = nsListe[h * 5];
 
                             //Zeitfestlegung
-                            string zeit_ges = zndf[0] + ":" + zndf[1];
+                            string zeit_ges = zn[0] + ":" + zn[1];
 
                             Button b = new Button(this);
                             b.Id = h;
