@@ -24,9 +24,9 @@ namespace Test_App_Vertretungsplan_1.Resources.layout
 
 			try 
 			{
-				int tempValue = int.Parse(Intent.GetStringExtra("Klassenstufe"));
+				int klassenstufe = int.Parse(Intent.GetStringExtra("Klassenstufe"));
 
-				if(tempValue > 10)
+				if(klassenstufe > 10)
 				{
 					schalter.Checked = false;
 					schalter.Text = "Punkte";
